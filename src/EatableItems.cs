@@ -40,9 +40,10 @@ public class EatableItems : MonoBehaviour {
 		// Items below this height have fallen off screen and go back to the pool.
 		if(myTransform.position.y < -17.86555f){
 			DoRecycle();
+			return;
 		}
-		// Rescheduled even after recycling; OnDisable cancels it when the pool deactivates the
-		// item.
+		// Rescheduled only while the item stays in play; a recycled item is checked again from
+		// OnEnable once it is spawned.
 		Invoke("Check", Random.Range(0.06f,0.1f));
 	}
 	void OnDisable(){
