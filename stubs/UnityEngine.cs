@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (namespace UnityEngine), the game's host, which is not rebuilt:
 // only the members that src/ calls, and Engine, the frame loop that plays the host's part.
-// A transform adds its parent's position and angles; rotation and scale are not passed down.
+// A transform adds its parent's position and angles; rotation and scale are not passed down, and
+// SetActive messages only the object's own behaviours.
 using System;
 using System.Collections;
 using System.Collections.Generic;

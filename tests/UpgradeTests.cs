@@ -11,11 +11,9 @@ public class UpgradeTests : SceneTest
 		["FatFree"] = ("FatFreePressed", "FatFreeSecondsCheck", "CurrentnumberFatFree", "FatFreeSeconds", 15),
 		["Dessert"] = ("FavouriteDessetPressed", "FavouriteDesertSecondsCheck", "CurrentnumberFavDessert", "FavouriteDesert", 15),
 	};
+	public static readonly TheoryData<string> Screens = new () { "AntiAcid", "FatFree", "Dessert" };
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void BuysTheNextTier (string screen)
 	{
 		var s = screens[screen];
@@ -40,10 +38,7 @@ public class UpgradeTests : SceneTest
 		Assert.False (Get<UISprite> (screen + "Mark2").enabled);
 	}
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void ABalanceNotAboveThePriceIsRefused (string screen)
 	{
 		var s = screens[screen];
@@ -57,10 +52,7 @@ public class UpgradeTests : SceneTest
 		Assert.Equal (0, PlayerPrefs.GetInt (s.tierKey));
 	}
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void TheFifthTierClosesTheUpgradeButton (string screen)
 	{
 		var s = screens[screen];
@@ -75,10 +67,7 @@ public class UpgradeTests : SceneTest
 		Assert.True (Get<UILabel> (screen + "Maxed").enabled);
 	}
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void ASavedMaximumHidesThePriceAtStart (string screen)
 	{
 		var s = screens[screen];
@@ -89,10 +78,7 @@ public class UpgradeTests : SceneTest
 		Assert.True (Get<UILabel> (screen + "Maxed").enabled);
 	}
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void BuyGoesToTheStore (string screen)
 	{
 		var s = screens[screen];
@@ -106,10 +92,7 @@ public class UpgradeTests : SceneTest
 		Assert.False (Shown (screen + "Shade"));
 	}
 
-	[Theory]
-	[InlineData ("AntiAcid")]
-	[InlineData ("FatFree")]
-	[InlineData ("Dessert")]
+	[Theory, MemberData (nameof (Screens))]
 	public void PopupsClose (string screen)
 	{
 		var s = screens[screen];
