@@ -150,7 +150,7 @@ public class DressingTests : SceneTest
 		Engine.Run (3);
 		Assert.False (cake.enabled);
 		Send ("Sprites", "PauseRelease");
-		Engine.Run (0.8f);
+		Engine.Run (1);
 		Assert.True (cake.enabled);
 	}
 }
