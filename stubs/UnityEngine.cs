@@ -52,7 +52,6 @@ namespace UnityEngine
 			AddComponent<Transform> ();
 		}
 
-		internal override bool Gone { get { return destroyed; } }
 		public Transform transform { get { return (Transform)components[0]; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (!transform.parent || transform.parent.gameObject.activeInHierarchy); } }
