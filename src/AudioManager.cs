@@ -7,13 +7,17 @@ public class AudioManager : MonoBehaviour {
 	private static AudioManager instance;
 
 	/// <summary>
-	/// Only the first instance is kept as the singleton, but every copy still survives scene loads
-	/// because DontDestroyOnLoad runs for each.
+	/// Only the first instance is kept as the singleton and survives scene loads; a copy that a
+	/// reloaded scene brings is destroyed.
 	/// </summary>
 	void Awake () {
 		// Singleton instance
 		if (instance == null ){
 			instance = this;
+		}
+		else {
+			Destroy (gameObject);
+			return;
 		}
 		DontDestroyOnLoad (gameObject);
 		// Audio source component

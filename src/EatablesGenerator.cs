@@ -92,14 +92,14 @@ public class EatablesGenerator : MonoBehaviour {
 	void GenerateEatables() {
 
 		if(doRandomGeneration){
-			// The exclusive upper bound means index 19 is never chosen at random.
-			indexOfFood = Random.Range(0,NumOfItems);
+			// NumOfItems is the last index, so the exclusive upper bound is one past it.
+			indexOfFood = Random.Range(0,NumOfItems + 1);
 		}
 		else{
 			// food sequence
 			indexOfFood = indexOfFood + 1 ;
-			// Sequential mode wraps at 19, so it also skips index 19; the first pick is 1, not 0.
-			if(indexOfFood == NumOfItems){
+			// Sequential mode wraps after index 19; the first pick is 1, not 0.
+			if(indexOfFood == NumOfItems + 1){
 				indexOfFood = 0 ;
 			}
 		}
@@ -163,10 +163,10 @@ public class EatablesGenerator : MonoBehaviour {
 		}
 		// decide random force depend on position
 		if (pos.y <= 3f) {
-			LevelSpeed2 = Random.Range(1.0f,1.7f);
+			LevelSpeed2 *= Random.Range(1.0f,1.7f);
 		}
 		else{
-			LevelSpeed2 = Random.Range(0.1f,0.5f);
+			LevelSpeed2 *= Random.Range(0.1f,0.5f);
 		}
 		// Items on the right are pushed left and vice versa, e.g. level 1 gives about 18000 to
 		// 20000 sideways.

@@ -27,6 +27,13 @@ namespace UnityEngine
 
 		public static void DontDestroyOnLoad (Object target) { }
 
+		// At once, where Unity waits for the frame's end: the object tests as false and leaves the frame loop.
+		public static void Destroy (Object target)
+		{
+			target.destroyed = true;
+			Engine.objects.Remove (target as GameObject);
+		}
+
 		public static T Instantiate<T> (T original) where T : Object
 		{
 			var component = original as Component;

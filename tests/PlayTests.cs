@@ -48,12 +48,12 @@ public class PlayTests : SceneTest
 	}
 
 	[Fact]
-	public void SequentialOrderStartsAtOneAndSkipsTheLastFood ()
+	public void SequentialOrderStartsAtOneAndWrapsAfterTheLastFood ()
 	{
 		Engine.Step (0.02f);
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < 21; i++)
 			Send ("Eatables", "GenerationCycle");
-		var expected = Enumerable.Range (1, 18).Concat (new[] { 0, 1 }).Select (i => "Food" + i + "(Clone)");
+		var expected = Enumerable.Range (1, 19).Concat (new[] { 0, 1 }).Select (i => "Food" + i + "(Clone)");
 		Assert.Equal (expected, Scene.Items ().Select (o => o.name));
 	}
 
@@ -68,8 +68,8 @@ public class PlayTests : SceneTest
 			Send ("Hazards", "GenerationCycle");
 		}
 		var names = Scene.Items ().Select (o => o.name.Replace ("(Clone)", "")).Distinct ().ToList ();
-		Assert.Equal (19 + 5, names.Count);
-		Assert.DoesNotContain ("Food19", names);
+		Assert.Equal (20 + 5, names.Count);
+		Assert.Contains ("Food19", names);
 		Assert.DoesNotContain ("CupCakePlay", names);
 	}
 
