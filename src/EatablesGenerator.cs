@@ -22,7 +22,7 @@ public class EatablesGenerator : MonoBehaviour {
 		// entries.
 		for (var i = 0; i <= NumOfItems; i++)
 		{
-			ObjectPool.CreatePool<EatableItems>(EatablesItemsPrefab[i]);
+			ObjectPool.CreatePool(EatablesItemsPrefab[i]);
 		}
 	}
 	

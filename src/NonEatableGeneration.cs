@@ -21,7 +21,7 @@ public class NonEatableGeneration : MonoBehaviour {
 		// needs at least eight entries; index 7 is the cupcake used by GenereateOnlyCupCakes.
 		for(int Index=0;Index<=NumOfItems;Index++)
 		{
-			ObjectPool.CreatePool<EatableItems>(NoneatableItemsPrefab[Index]);
+			ObjectPool.CreatePool(NoneatableItemsPrefab[Index]);
 		}
 	}
 
@@ -52,7 +52,7 @@ public class NonEatableGeneration : MonoBehaviour {
 		if(doRandomGeneration){
 			// Only prefabs 0 to 4 take part in the normal cycle; the upper bound of the int Range
 			// is exclusive.
-			indexOfFood = UnityEngine.Random.Range(0, 5);
+			indexOfFood = Random.Range(0, 5);
 		}else{
 			// Sequential mode advances before spawning, so the first item spawned is index 1, not
 			// 0.
@@ -62,7 +62,7 @@ public class NonEatableGeneration : MonoBehaviour {
 			}
 		}
 		Vector3 positionOfItem = spwanPosition ();
-		EatableItems temp = ObjectPoolExtensions.Spawn<EatableItems>(NoneatableItemsPrefab[indexOfFood],positionOfItem);
+		EatableItems temp = NoneatableItemsPrefab[indexOfFood].Spawn(positionOfItem);
 		TotalEatableGenerates++;
 		// Pooled items can come back kinematic and still moving from their last landing, so
 		// physics state is reset before the launch impulse.
@@ -104,7 +104,7 @@ public class NonEatableGeneration : MonoBehaviour {
 	void GenereateOnlyCupCakes()
 	{
 		Vector3 positionOfItem = spwanPosition ();
-		EatableItems item = ObjectPoolExtensions.Spawn<EatableItems>(NoneatableItemsPrefab[7],positionOfItem);
+		EatableItems item = NoneatableItemsPrefab[7].Spawn(positionOfItem);
 		TotalEatableGenerates++;
 		item.rigidbody.isKinematic=false;
 		item.rigidbody.velocity = Vector3.zero;
