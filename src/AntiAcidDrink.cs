@@ -138,8 +138,7 @@ public class AntiAcidDrink : MonoBehaviour
 				// integer, as the power-up value.
 				CurrentMultiplierObject.GetComponentInChildren<UISprite>().enabled=true ;
 				
-				int temp = int.Parse (CurrentMultiplierObject.name);
-				PlayerPrefs.SetInt ("AntiAcidDrink", temp);
+				PlayerPrefs.SetInt ("AntiAcidDrink", int.Parse (CurrentMultiplierObject.name));
 				current = AntiAcidDrinkSeconds [number];
 		}
 		public void DonthaveenoughOk ()

@@ -127,7 +127,6 @@ public class EatablesGenerator : MonoBehaviour {
 	
 	// Decide any random position for spawning
 	Vector3 spwanPosition (){
-		Vector3 pos = Vector3.zero;
 		int side = 1;
 		if (Random.Range (0, 2) == 0) {
 			side = 1;		
@@ -135,8 +134,7 @@ public class EatablesGenerator : MonoBehaviour {
 			side = -1;
 		}
 		// Spawns at x of 34 or -34; the int Range gives z of 0 to -7 only.
-		pos = new Vector3 (34 * side, Random.Range (0.0f, 8.0f), Random.Range (0, -8));
-		return pos;
+		return new Vector3 (34 * side, Random.Range (0.0f, 8.0f), Random.Range (0, -8));
 	}
 	// Decide any random force for object
 	Vector3 decideForce(EatableItems temp, Vector3 pos){
@@ -181,9 +179,6 @@ public class EatablesGenerator : MonoBehaviour {
 	
 	// Decide any random torque for objects
 	Vector3 decideTorque(EatableItems temp){
-		Vector3 totalTorque = Vector3.zero;
-		
-		totalTorque = Vector3.up * 190 + Vector3.left * 20 + Vector3.back*25;
-		return totalTorque;
+		return Vector3.up * 190 + Vector3.left * 20 + Vector3.back*25;
 	}
 }

@@ -131,8 +131,7 @@ public class Fat_Free : MonoBehaviour {
 				
 			// The tier object's name must be an integer; it becomes the saved FatFreeSeconds
 			// value.
-			int temp = int.Parse (CurrentMultiplierObject.name);
-			PlayerPrefs.SetInt ("FatFreeSeconds", temp);
+			PlayerPrefs.SetInt ("FatFreeSeconds", int.Parse (CurrentMultiplierObject.name));
 			
 		}
 	}

@@ -128,8 +128,7 @@ public class Fovourite_Desert : MonoBehaviour {
 				
 			// The bought tier object's name must parse as an integer; it is stored as
 			// FavouriteDesert.
-			int temp = int.Parse (CurrentMultiplierObject.name);
-			PlayerPrefs.SetInt ("FavouriteDesert", temp);
+			PlayerPrefs.SetInt ("FavouriteDesert", int.Parse (CurrentMultiplierObject.name));
 			current = UlFovouriteDesert[number];
 		}
 	}

@@ -119,18 +119,16 @@ public class NonEatableGeneration : MonoBehaviour {
 	}
 	
 	Vector3 spwanPosition (){
-		Vector3 positionOfItem = Vector3.zero;
-		int tempInt = 1;
+		int side = 1;
 		// Picks a side: x is +34 or -34, so items enter from either edge.
 		if(Random.Range(0,2)==0){
-			tempInt = 1;
+			side = 1;
 		}
 		else{
-			tempInt = -1;
+			side = -1;
 		}
 		
-		positionOfItem = new Vector3 (34*tempInt, Random.Range(1.5f,2.5f), -8.0f);
-		return positionOfItem;
+		return new Vector3 (34*side, Random.Range(1.5f,2.5f), -8.0f);
 	}
 	
 	Vector3 decideForce (EatableItems temp){
@@ -170,9 +168,7 @@ public class NonEatableGeneration : MonoBehaviour {
 	
 	Vector3 decideTorque (EatableItems temp)
 	{
-		Vector3 torqueWhichHaveToApply = Vector3.zero;
 		// Same torque for every item, regardless of the argument.
-		torqueWhichHaveToApply = (Vector3.up * 190) + (Vector3.left * 20) + (Vector3.back * 25) ;
-		return torqueWhichHaveToApply;
+		return (Vector3.up * 190) + (Vector3.left * 20) + (Vector3.back * 25) ;
 	}
 }
